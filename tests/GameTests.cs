@@ -28,8 +28,11 @@ public class GameTests
 	/// <summary>Starts a game and lets the ship's intro end; aliens come every tenth of a second if asked.</summary>
 	void StartGame(bool quickAliens = false)
 	{
-		if (quickAliens) game.enemyFactoryInstance.MinAlienRespawn = game.enemyFactoryInstance.MaxAlienRespawn = 0.1f;
-		game.enemyFactoryInstance.ResetFactoryDefaults();
+		if (quickAliens)
+		{
+			game.enemyFactoryInstance.MinAlienRespawn = game.enemyFactoryInstance.MaxAlienRespawn = 0.1f;
+			game.enemyFactoryInstance.ResetFactoryDefaults();
+		}
 		Run(1, KeyCode.Return);
 		Run(80);
 	}
