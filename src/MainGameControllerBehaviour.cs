@@ -55,20 +55,20 @@ public class MainGameControllerBehaviour : MonoBehaviour {
 		// Walls are twice the screen size and placed past the edges, so objects leave the view
 		// before touching them.
 		topWall.size = new Vector2(mainCam.ScreenToWorldPoint(new Vector3(Screen.width * 2,0,0)).x,1);
-		topWall.gameObject.transform.position = (Vector2)(new Vector2(0, mainCam.ScreenToWorldPoint(
-			new Vector3(0,Screen.height,0)).y + 2.5f));
+		topWall.gameObject.transform.position = new Vector2(0, mainCam.ScreenToWorldPoint(
+			new Vector3(0,Screen.height,0)).y + 2.5f);
 		
 		bottomWall.size = new Vector2(mainCam.ScreenToWorldPoint(new Vector3(Screen.width * 2,0,0)).x,1);
-		bottomWall.gameObject.transform.position = (Vector2)(new Vector2(0, mainCam.ScreenToWorldPoint(
-			new Vector3(0,0,0)).y - 2.5f));
+		bottomWall.gameObject.transform.position = new Vector2(0, mainCam.ScreenToWorldPoint(
+			new Vector3(0,0,0)).y - 2.5f);
 		
 		leftWall.size = new Vector2(1, mainCam.ScreenToWorldPoint(new Vector3(0,Screen.height * 2, 0)).y);
-		leftWall.gameObject.transform.position = (Vector2)(new Vector2(mainCam.ScreenToWorldPoint(
-			new Vector3(0,0,0)).x - .5f, 0));
+		leftWall.gameObject.transform.position = new Vector2(mainCam.ScreenToWorldPoint(
+			new Vector3(0,0,0)).x - .5f, 0);
 		
 		rightWall.size = new Vector2(1,mainCam.ScreenToWorldPoint(new Vector3(0,Screen.height * 2,0)).y);
-		rightWall.gameObject.transform.position = (Vector2)(new Vector2(mainCam.ScreenToWorldPoint(
-			new Vector3(Screen.width,0,0)).x + .5f, 0));
+		rightWall.gameObject.transform.position = new Vector2(mainCam.ScreenToWorldPoint(
+			new Vector3(Screen.width,0,0)).x + .5f, 0);
 		
 		// The stack must hold a state before Update calls Peek, or Peek throws on an empty stack.
 		PushGameState(GameState.MainMenu);
