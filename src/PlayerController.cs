@@ -101,8 +101,7 @@ public class PlayerController : MonoBehaviour {
 	public void DestroyShip()
 	{
 		// The explosion is spawned before deactivating so it takes the ship's last position.
-		SpriteRenderer explosion = (SpriteRenderer)Instantiate
-			(bigExplosionPrefab, transform.position, transform.rotation);
+		Instantiate(bigExplosionPrefab, transform.position, transform.rotation);
 		gameObject.SetActive(false);
 		MainController.PushGameState(MainGameControllerBehaviour.GameState.GameOver);
 	}
