@@ -179,8 +179,8 @@ namespace UnityEngine
 							Send(a, "OnCollisionEnter2D", new Collision2D { collider = b });
 							Send(b, "OnCollisionEnter2D", new Collision2D { collider = a });
 						}
-						PushOut(a, b);
-						PushOut(b, a);
+						PushOut(a, b, depth);
+						PushOut(b, a, depth);
 					}
 					else if (touching.Remove((a, b)))
 					{
@@ -196,10 +196,9 @@ namespace UnityEngine
 			return new Vector2((a.size.x * sa.x + b.size.x * sb.x) / 2 - Math.Abs(apart.x), (a.size.y * sa.y + b.size.y * sb.y) / 2 - Math.Abs(apart.y));
 		}
 
-		static void PushOut(BoxCollider2D body, BoxCollider2D wall)
+		static void PushOut(BoxCollider2D body, BoxCollider2D wall, Vector2 depth)
 		{
 			if (body.rigidbody2D == null || body.isTrigger || wall.rigidbody2D != null || wall.isTrigger) return;
-			Vector2 depth = Depth(body, wall);
 			Vector3 apart = body.transform.position - wall.transform.position;
 			body.transform.position += depth.x < depth.y ? new Vector3(Math.Sign(apart.x) * depth.x, 0, 0) : new Vector3(0, Math.Sign(apart.y) * depth.y, 0);
 		}
